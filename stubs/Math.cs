@@ -22,7 +22,7 @@ namespace UnityEngine
 
 		public override string ToString()
 		{
-			return "(" + x.ToString("0.##") + ", " + y.ToString("0.##") + ")";
+			return "(" + Mathf.Format(x) + ", " + Mathf.Format(y) + ")";
 		}
 	}
 
@@ -51,7 +51,7 @@ namespace UnityEngine
 
 		public override string ToString()
 		{
-			return "(" + x.ToString("0.##") + ", " + y.ToString("0.##") + ", " + z.ToString("0.##") + ")";
+			return "(" + Mathf.Format(x) + ", " + Mathf.Format(y) + ", " + Mathf.Format(z) + ")";
 		}
 	}
 
@@ -131,7 +131,7 @@ namespace UnityEngine
 
 		public override string ToString()
 		{
-			return "(" + x.ToString("0.#") + ", " + y.ToString("0.#") + ", " + width.ToString("0.#") + ", " + height.ToString("0.#") + ")";
+			return "(" + Mathf.Format(x) + ", " + Mathf.Format(y) + ", " + Mathf.Format(width) + ", " + Mathf.Format(height) + ")";
 		}
 	}
 
@@ -143,6 +143,12 @@ namespace UnityEngine
 		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
 		public static float Clamp01(float f) { return Math.Clamp(f, 0f, 1f); }
+
+		/// <summary>What the host prints of a number, whatever the machine's language.</summary>
+		internal static string Format(float f)
+		{
+			return f.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
+		}
 	}
 
 	/// <summary>Seeded at each engine reset, so that runs repeat.</summary>

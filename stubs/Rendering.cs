@@ -72,7 +72,7 @@ namespace UnityEngine
 
 		internal override string State()
 		{
-			return "sprite " + (sprite ? sprite.name : "none") + ", colour alpha " + color.a.ToString("0.##") + ", material alpha " + material.color.a.ToString("0.##");
+			return "sprite " + (sprite ? sprite.name : "none") + ", colour alpha " + Mathf.Format(color.a) + ", material alpha " + Mathf.Format(material.color.a);
 		}
 	}
 
@@ -234,7 +234,7 @@ namespace UnityEngine
 
 		internal override string State()
 		{
-			return "text \"" + text + "\", alpha " + (color.a * material.color.a).ToString("0.##") + (enabled ? "" : ", disabled");
+			return "text \"" + text + "\", alpha " + Mathf.Format(color.a * material.color.a) + (enabled ? "" : ", disabled");
 		}
 	}
 
@@ -251,7 +251,7 @@ namespace UnityEngine
 
 		internal override string State()
 		{
-			return "texture " + (texture ? texture.name : "none") + ", alpha " + color.a.ToString("0.##") + (enabled ? "" : ", disabled");
+			return "texture " + (texture ? texture.name : "none") + ", alpha " + Mathf.Format(color.a) + (enabled ? "" : ", disabled");
 		}
 	}
 
@@ -335,7 +335,7 @@ namespace UnityEngine
 
 		internal override string State()
 		{
-			return "canvas group alpha " + alpha.ToString("0.##");
+			return "canvas group alpha " + Mathf.Format(alpha);
 		}
 	}
 }
