@@ -180,7 +180,6 @@ namespace UnityEngine
 		public Transform parent
 		{
 			get { return parent_; }
-			set { parent_ = value; }
 		}
 
 		public void SetParent(Transform p)

@@ -25,8 +25,6 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		private Color pixel;
-
 		public Texture2D(int width, int height)
 		{
 			this.width = width;
@@ -35,7 +33,6 @@ namespace UnityEngine
 
 		public void SetPixel(int x, int y, Color color)
 		{
-			pixel = color;
 		}
 
 		public void Apply()
@@ -199,7 +196,7 @@ namespace UnityEngine
 
 	public class GUIText : GUIElement
 	{
-		private Material own = new Material();
+		private readonly Material own = new Material();
 
 		public string text { get; set; } = string.Empty;
 		public Font font { get; set; }
@@ -212,7 +209,6 @@ namespace UnityEngine
 		public Material material
 		{
 			get { return font != null ? font.material : own; }
-			set { own = value; }
 		}
 
 		/// <summary>The viewport position times the screen; the size from the font size and length.</summary>
@@ -265,10 +261,6 @@ namespace UnityEngine
 		internal const int DefaultSize = 16;
 
 		public Material material { get; set; } = new Material();
-
-		public Font()
-		{
-		}
 
 		public Font(string name)
 		{
