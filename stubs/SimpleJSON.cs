@@ -32,9 +32,9 @@ namespace SimpleJSON
 						array.Add(From(item));
 					return array;
 				case JsonValueKind.String:
-					return new JSONData(e.GetString());
+					return new JSONValue(e.GetString());
 				default:
-					return new JSONData(e.GetRawText());
+					return new JSONValue(e.GetRawText());
 			}
 		}
 	}
@@ -43,13 +43,13 @@ namespace SimpleJSON
 	{
 		public virtual JSONNode this[string key]
 		{
-			get { return new JSONLazyCreator(this, key); }
+			get { return new JSONMissingNode(this, key); }
 			set { }
 		}
 
 		public virtual JSONNode this[int index]
 		{
-			get { return new JSONLazyCreator(this, null); }
+			get { return new JSONMissingNode(this, null); }
 			set { }
 		}
 
@@ -76,13 +76,13 @@ namespace SimpleJSON
 
 		public static implicit operator JSONNode(string s)
 		{
-			return new JSONData(s);
+			return new JSONValue(s);
 		}
 
 		/// <summary>A missing value reads as null.</summary>
 		public static implicit operator string(JSONNode node)
 		{
-			return node == null || node is JSONLazyCreator ? null : node.Value;
+			return node == null || node is JSONMissingNode ? null : node.Value;
 		}
 
 		public override string ToString()
@@ -98,11 +98,11 @@ namespace SimpleJSON
 		}
 	}
 
-	public class JSONData : JSONNode
+	public class JSONValue : JSONNode
 	{
 		private string value;
 
-		public JSONData(string value)
+		public JSONValue(string value)
 		{
 			this.value = value;
 		}
@@ -125,7 +125,7 @@ namespace SimpleJSON
 				foreach (KeyValuePair<string, JSONNode> item in items)
 					if (item.Key == key)
 						return item.Value;
-				return new JSONLazyCreator(this, key);
+				return new JSONMissingNode(this, key);
 			}
 			set
 			{
@@ -163,7 +163,7 @@ namespace SimpleJSON
 		/// <summary>Past the end, a read gives a node that is appended when assigned, and so does a write.</summary>
 		public override JSONNode this[int index]
 		{
-			get { return index >= 0 && index < items.Count ? items[index] : new JSONLazyCreator(this, null); }
+			get { return index >= 0 && index < items.Count ? items[index] : new JSONMissingNode(this, null); }
 			set
 			{
 				if (index >= 0 && index < items.Count)
@@ -197,12 +197,12 @@ namespace SimpleJSON
 	}
 
 	/// <summary>A missing node: assigning to it, or through it, adds it to its parent.</summary>
-	internal class JSONLazyCreator : JSONNode
+	internal class JSONMissingNode : JSONNode
 	{
 		private readonly JSONNode parent;
 		private readonly string key;
 
-		internal JSONLazyCreator(JSONNode parent, string key)
+		internal JSONMissingNode(JSONNode parent, string key)
 		{
 			this.parent = parent;
 			this.key = key;
@@ -219,20 +219,20 @@ namespace SimpleJSON
 
 		public override JSONNode this[string key]
 		{
-			get { return new JSONLazyCreator(this, key); }
+			get { return new JSONMissingNode(this, key); }
 			set { Become(new JSONClass())[key] = value; }
 		}
 
 		public override JSONNode this[int index]
 		{
-			get { return new JSONLazyCreator(this, null); }
+			get { return new JSONMissingNode(this, null); }
 			set { Become(new JSONArray()).Add(value); }
 		}
 
 		public override string Value
 		{
 			get { return string.Empty; }
-			set { Become(new JSONData(value)); }
+			set { Become(new JSONValue(value)); }
 		}
 
 		public override void Add(JSONNode item)
