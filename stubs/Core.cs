@@ -117,7 +117,7 @@ namespace UnityEngine
 		/// <summary>Active objects of the current scene only.</summary>
 		public static GameObject Find(string name)
 		{
-			foreach (GameObject go in Engine.Objects)
+			foreach (GameObject go in Engine.SceneObjects)
 				if (go.name == name && go.activeInHierarchy)
 					return go;
 			return null;

@@ -25,11 +25,6 @@ namespace UnityEngine
 		internal static double time;
 		internal static int frame;
 
-		internal static IEnumerable<GameObject> Objects
-		{
-			get { return objects.ToArray(); }
-		}
-
 		/// <summary>The objects of the current scene, in the order they were created.</summary>
 		public static IList<GameObject> SceneObjects
 		{

@@ -145,7 +145,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				foreach (GameObject go in Engine.Objects)
+				foreach (GameObject go in Engine.SceneObjects)
 					if (go.activeInHierarchy && go.GetComponent(typeof(Camera)) is Camera c && c.enabled)
 						return c;
 				return null;
@@ -162,7 +162,7 @@ namespace UnityEngine
 		public GUIElement HitTest(Vector3 screenPosition)
 		{
 			GUIElement hit = null;
-			foreach (GameObject go in Engine.Objects)
+			foreach (GameObject go in Engine.SceneObjects)
 			{
 				if (!go.activeInHierarchy)
 					continue;
