@@ -17,6 +17,25 @@ public class StartAndMenuTests
 		Assert.Equal(new[] { "scene: troll", "scene: splash", "scene: menu_root", "scene: " + menu }, scenes);
 	}
 
+	[Theory]
+	[InlineData("iPhone", 1334, 750, "@2x")]
+	[InlineData("iPhone", 2208, 1242, "@3x")]
+	[InlineData("iPhone", 1024, 768, "~ipad")]
+	[InlineData("iPhone", 800, 600, "")]
+	[InlineData("Android", 1280, 720, "@2x")]
+	[InlineData("Android", 1024, 600, "@~ipad")]
+	[InlineData("Android", 640, 360, "")]
+	public void Start_OnEachArtTierGoesThroughTheMobileMenuIntoPlayAndClearsLevelOne(string platform, int width, int height, string suffix)
+	{
+		using GameRun run = new GameRun("troll", "{}", platform, width, height);
+		run.Do("wait 8", "swipe 5 5 5 5", "wait 3");
+		Assert.Equal("play_screen", run.Scene);
+		string[] art = { GameRun.Get<SpriteRenderer>("Background").sprite.name, GameRun.Get<SpriteRenderer>("Board").sprite.name, GameRun.Get<GUITexture>("Reload").texture.name };
+		Assert.Equal(new[] { "background" + suffix, "board" + suffix, "ui_reload" + suffix }, art);
+		run.Do("swipe 100 200 600 200", "wait 4");
+		Assert.Equal(2, PlayerPrefs.GetInt("MaxLevel"));
+	}
+
 	[Fact]
 	public void PcMenu_ListsOneLabelPerLevelFileAndPlaysTheClickedLevel()
 	{
