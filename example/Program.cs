@@ -154,8 +154,7 @@ public static class Host
 			Console.WriteLine("nothing to tap: " + name);
 			return;
 		}
-		Rect r = element.GetScreenRect();
-		Vector2 centre = new Vector2(r.x + r.width / 2f, r.y + r.height / 2f);
+		Vector2 centre = Centre(element);
 		Swipe(centre, centre);
 	}
 

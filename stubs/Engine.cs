@@ -70,6 +70,11 @@ namespace UnityEngine
 				foreach (Component c in go.components)
 					c.destroyed = true;
 			}
+			Forget();
+		}
+
+		private static void Forget()
+		{
 			objects.Clear();
 			routines.Clear();
 			lastDrawn.Clear();
@@ -113,8 +118,11 @@ namespace UnityEngine
 					}
 				}
 			}
-			foreach (MonoBehaviour mb in Behaviours())
-				if (mb.started && Live(mb))
+			// Whatever Update or a coroutine creates waits for the next frame's Start, so one list
+			// serves Update and OnGUI.
+			List<MonoBehaviour> running = Behaviours().FindAll(mb => mb.started);
+			foreach (MonoBehaviour mb in running)
+				if (Live(mb))
 					Call(mb, "Update");
 			foreach (Coroutine r in routines.ToArray())
 			{
@@ -125,8 +133,8 @@ namespace UnityEngine
 			}
 			routines.RemoveAll(r => r.done);
 			drawn = new List<string>();
-			foreach (MonoBehaviour mb in Behaviours())
-				if (mb.started && Live(mb))
+			foreach (MonoBehaviour mb in running)
+				if (Live(mb))
 					Call(mb, "OnGUI");
 			foreach (string d in drawn)
 				if (!lastDrawn.Contains(d))
@@ -199,10 +207,7 @@ namespace UnityEngine
 		/// <summary>Forgets every scene object, the clock and the input, for a new run in this process.</summary>
 		public static void Reset()
 		{
-			objects.Clear();
-			routines.Clear();
-			lastDrawn.Clear();
-			pendingScene = null;
+			Forget();
 			time = 0;
 			frame = 0;
 			Input.EndFrame();
