@@ -285,6 +285,7 @@ public partial class HelpCanvasScript : MonoBehaviour
 	public virtual void HideHelpNoAnim()
 	{
 		mainPanel.SetActive(false);
+		is_active = false;
 		fadeIn = false;
 		fadeOut = false;
 	}

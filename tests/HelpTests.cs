@@ -25,6 +25,9 @@ public class HelpTests
 		Assert.False(GameRun.Get<HelpCanvasScript>("Help Canvas").IsActive());
 		Assert.True(GameRun.Get<BonusBehavior>("Bonus1").label.GetComponent<GUIText>().enabled);
 		Assert.Equal(0, PlayerPrefs.GetInt("HelpCredits"));
+		run.Do("tap HelpButton", "wait 0.5");
+		GameRun.Get<HelpCanvasScript>("Help Canvas").HideHelpNoAnim();
+		Assert.False(GameRun.Get<HelpCanvasScript>("Help Canvas").IsActive());
 	}
 
 	[Fact]
