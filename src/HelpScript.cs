@@ -139,6 +139,9 @@ public class HelpScript : MonoBehaviour
 			tmpHelp = help.help2_sentences;
 		
 		UnityScript.Lang.Array explanation = new UnityScript.Lang.Array();
+		// A hint the help does not hold builds an empty sentence.
+		if(tmpHelp == null)
+			return explanation;
 		
 		for(var i = 0; i < tmpHelp.Length; i ++)
 		{		

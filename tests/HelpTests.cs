@@ -100,6 +100,7 @@ public class HelpTests
 	[InlineData("blevel005", 1, "Move|[B]|x2|, |[S]|x1|. ")]
 	[InlineData("blevel010", 0, "Move|[S]|to bottom left|, |[B]|above|. ")]
 	[InlineData("blevel010", 1, "Start with:|[BALL]|[UP]|[LEFT]|, |[SQUARE]|[DOWN]|.")]
+	[InlineData("blevel010", 2, "")]
 	public void Sentences_AreBuiltFromEachHelpType(string id, int hint, string tokens)
 	{
 		using GameRun run = new GameRun("play_screen", GameRun.Levels(5, 5));
