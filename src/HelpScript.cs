@@ -294,9 +294,8 @@ public class HelpScript : MonoBehaviour
 					int idx = 0;
 					int move_num = 0;
 					String last_char = string.Empty;
-					// Stops only after length direction moves; a solution with fewer such moves
-					// runs past the end of moves.
-					while(idx < length)
+					// Stops after length direction moves, or at the end of a solution with fewer.
+					while(idx < length && move_num < soluce.GetCount())
 					{
 						String move = (String)soluce.moves[move_num];
 						// A first move that is not a toggle means play starts with the ball, so
