@@ -102,15 +102,22 @@ public class Hints : MonoBehaviour
 				if (Input.GetTouch(0).phase == TouchPhase.Began)
 					firstTouchReceived = true;
 
+			// Clearing helpShown first stops Update from starting ShowNextMove again on later
+			// frames.
 			if (Input.touches.Length == 1)
 				if (Input.GetTouch(0).phase == TouchPhase.Ended && firstTouchReceived)
+				{
+					helpShown = false;
 					StartCoroutine(ShowNextMove());
+				}
 
 			if (Input.GetKeyDown(KeyCode.Space))
+			{
+				helpShown = false;
 				StartCoroutine(ShowNextMove());
+			}
 
-			// After 10 seconds the help closes by itself. Clearing helpShown first stops Update
-			// from starting ShowNextMove again on later frames.
+			// After 10 seconds the help closes by itself.
 			if(Time.time - startTime > 10)
 			{
 				helpShown = false;
