@@ -1084,7 +1084,7 @@ public class Globals : MonoBehaviour
     /// </summary>
     public virtual System.Collections.IEnumerator ShowTryAgain(int maxMoves)
     {
-        int current_level = PlayerPrefs.GetInt("CurrentLevel");
+        int current_level = PlayerPrefs.GetInt("CurrentLevel", 1);
         int retry_shown = PlayerPrefs.GetInt(("RetryShown" + current_level), 0);
         // Google Analytics
         googleAnalytics.LogEvent("Level", "Retry", currentLevelName, ((long)(0)));
