@@ -22,9 +22,9 @@ public class BackScript : MonoBehaviour {
 		
 		float device_width = Screen.width;
 		// Half of the horizontal space left beside the board, e.g. (1024 - 768) / 2 = 128 px.
-		float board_left_margin = (device_width - defines.GetBoardWidth()) / 2; // step2_i
+		float board_left_margin = (device_width - defines.GetBoardWidth()) / 2;
 		// Centres the button in that margin, e.g. (128 - 64) / 2 = 32 px.
-		float button_left_margin = (board_left_margin - img.width) / 2; // step2_i
+		float button_left_margin = (board_left_margin - img.width) / 2;
 		// Normalised to the screen width because the GUITexture position is in viewport units.
 		float padding_value = button_left_margin / device_width;
 		
