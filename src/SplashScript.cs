@@ -17,16 +17,16 @@ public class SplashScript : MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		((SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).sprite = AssetLoader.LoadSprite("splash");
-		anim = (Animator)((Component)this).gameObject.GetComponent(typeof(Animator));
+		((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).sprite = AssetLoader.LoadSprite("splash");
+		anim = (Animator)gameObject.GetComponent(typeof(Animator));
 		anim.runtimeAnimatorController = AssetLoader.LoadAnimationController("splash");
 		// Hash computed once so each trigger call avoids a string lookup.
 		id_anim = Animator.StringToHash("Animate");
 		// Seconds the splash stays fully visible between fade-in and fade-out.
 		timer = 2.2f;
-		Color color = ((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color;
+		Color color = ((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color;
 		color.a = 0f;
-		((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color = color;
+		((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color = color;
 	}
 
 	/// <summary>
@@ -40,18 +40,18 @@ public class SplashScript : MonoBehaviour
 			float step = 4.5f * Time.deltaTime;
 			// If the next step would reach or pass 1, alpha is clamped to exactly 1 instead of
 			// overshooting, and the state changes in the same frame.
-			if (!(((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color.a + step >= 1f))
+			if (!(((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color.a + step >= 1f))
 			{
-				float alpha = ((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color.a + step;
-				Color color = ((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color;
+				float alpha = ((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color.a + step;
+				Color color = ((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color;
 				color.a = alpha;
-				((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color = color;
+				((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color = color;
 			}
 			else
 			{
-				Color color = ((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color;
+				Color color = ((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color;
 				color.a = 1f;
-				((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color = color;
+				((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color = color;
 				state = splashTransitionState.Wait;
 				// The animation starts only once the image is fully opaque.
 				anim.SetTrigger(id_anim);
@@ -70,18 +70,18 @@ public class SplashScript : MonoBehaviour
 			float step = 1.2f * Time.deltaTime;
 			// Alpha is clamped to exactly 0 on the last step; the scene change happens in that
 			// same frame.
-			if (!(((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color.a - step <= 0f))
+			if (!(((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color.a - step <= 0f))
 			{
-				float alpha = ((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color.a - step;
-				Color color = ((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color;
+				float alpha = ((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color.a - step;
+				Color color = ((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color;
 				color.a = alpha;
-				((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color = color;
+				((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color = color;
 			}
 			else
 			{
-				Color color = ((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color;
+				Color color = ((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color;
 				color.a = 0f;
-				((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color = color;
+				((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color = color;
 				// Update keeps running in FadeOut until the level swap takes effect, so this may
 				// be called on more than one frame.
 				Application.LoadLevel("menu_root");

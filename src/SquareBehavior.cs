@@ -34,7 +34,7 @@ public class SquareBehavior : MonoBehaviour
 
 	public virtual void Start()
 	{
-		anim = (Animator)((Component)this).gameObject.GetComponent(typeof(Animator));
+		anim = (Animator)gameObject.GetComponent(typeof(Animator));
 		anim.runtimeAnimatorController = AssetLoader.LoadAnimationController("care");
 		// Jumps the animator to the end of its current state so it does not start mid-animation.
 		anim.ForceStateNormalizedTime(1f);
@@ -61,16 +61,16 @@ public class SquareBehavior : MonoBehaviour
 
 	public virtual void Hide()
 	{
-		Vector3 position = ((Component)this).gameObject.transform.position;
+		Vector3 position = gameObject.transform.position;
 		// Pushes the square to z = -11 rather than disabling it.
 		position.z = -11f;
-		((Component)this).gameObject.transform.position = position;
+		gameObject.transform.position = position;
 	}
 
 	public virtual void Swoosh()
 	{
-		((Component)this).GetComponent<AudioSource>().clip = swooshes[UnityEngine.Random.Range(0, 5)];
-		((Component)this).GetComponent<AudioSource>().Play();
+		GetComponent<AudioSource>().clip = swooshes[UnityEngine.Random.Range(0, 5)];
+		GetComponent<AudioSource>().Play();
 	}
 
 	/// <summary>
@@ -264,72 +264,72 @@ public class SquareBehavior : MonoBehaviour
 		{
 			// Grid cell before this frame's step; with the cell after it, this defines the span
 			// checked for bonuses, so cells skipped by a large step are not missed.
-			Vector2 startGrid = defines.GetGridPositionForObjectOnScreenAt(((Component)this).gameObject.transform.position.y, ((Component)this).gameObject.transform.position.x);
+			Vector2 startGrid = defines.GetGridPositionForObjectOnScreenAt(gameObject.transform.position.y, gameObject.transform.position.x);
 			int startX = UnityBuiltins.parseInt(startGrid.x);
 			int startY = UnityBuiltins.parseInt(startGrid.y);
 			if (mode == squareState.Right)
 			{
-				float newX = ((Component)this).gameObject.transform.position.x + globals.objectSpeed;
-				Vector3 position = ((Component)this).gameObject.transform.position;
+				float newX = gameObject.transform.position.x + globals.objectSpeed;
+				Vector3 position = gameObject.transform.position;
 				position.x = newX;
-				((Component)this).gameObject.transform.position = position;
-				if (!(((Component)this).gameObject.transform.position.x < square_stop))
+				gameObject.transform.position = position;
+				if (!(gameObject.transform.position.x < square_stop))
 				{
 					mode = squareState.Idle;
 					globals.animating = false;
-					position = ((Component)this).gameObject.transform.position;
+					position = gameObject.transform.position;
 					position.x = square_stop;
-					((Component)this).gameObject.transform.position = position;
+					gameObject.transform.position = position;
 				}
 			}
 			if (mode == squareState.Left)
 			{
-				float newX = ((Component)this).gameObject.transform.position.x - globals.objectSpeed;
-				Vector3 position = ((Component)this).gameObject.transform.position;
+				float newX = gameObject.transform.position.x - globals.objectSpeed;
+				Vector3 position = gameObject.transform.position;
 				position.x = newX;
-				((Component)this).gameObject.transform.position = position;
-				if (!(((Component)this).gameObject.transform.position.x > square_stop))
+				gameObject.transform.position = position;
+				if (!(gameObject.transform.position.x > square_stop))
 				{
 					mode = squareState.Idle;
 					globals.animating = false;
-					position = ((Component)this).gameObject.transform.position;
+					position = gameObject.transform.position;
 					position.x = square_stop;
-					((Component)this).gameObject.transform.position = position;
+					gameObject.transform.position = position;
 				}
 			}
 			if (mode == squareState.Down)
 			{
-				float newY = ((Component)this).gameObject.transform.position.y - globals.objectSpeed;
-				Vector3 position = ((Component)this).gameObject.transform.position;
+				float newY = gameObject.transform.position.y - globals.objectSpeed;
+				Vector3 position = gameObject.transform.position;
 				position.y = newY;
-				((Component)this).gameObject.transform.position = position;
-				if (!(((Component)this).gameObject.transform.position.y > square_stop))
+				gameObject.transform.position = position;
+				if (!(gameObject.transform.position.y > square_stop))
 				{
 					mode = squareState.Idle;
 					globals.animating = false;
-					position = ((Component)this).gameObject.transform.position;
+					position = gameObject.transform.position;
 					position.y = square_stop;
-					((Component)this).gameObject.transform.position = position;
+					gameObject.transform.position = position;
 				}
 			}
 			if (mode == squareState.Up)
 			{
-				float newY = ((Component)this).gameObject.transform.position.y + globals.objectSpeed;
-				Vector3 position = ((Component)this).gameObject.transform.position;
+				float newY = gameObject.transform.position.y + globals.objectSpeed;
+				Vector3 position = gameObject.transform.position;
 				position.y = newY;
-				((Component)this).gameObject.transform.position = position;
-				if (!(((Component)this).gameObject.transform.position.y < square_stop))
+				gameObject.transform.position = position;
+				if (!(gameObject.transform.position.y < square_stop))
 				{
 					mode = squareState.Idle;
 					globals.animating = false;
-					position = ((Component)this).gameObject.transform.position;
+					position = gameObject.transform.position;
 					position.y = square_stop;
-					((Component)this).gameObject.transform.position = position;
+					gameObject.transform.position = position;
 				}
 			}
 			// The direction blocks exclude each other, so only one axis changes and the span is a
 			// single row or column.
-			Vector2 endGrid = defines.GetGridPositionForObjectOnScreenAt(((Component)this).gameObject.transform.position.y, ((Component)this).gameObject.transform.position.x);
+			Vector2 endGrid = defines.GetGridPositionForObjectOnScreenAt(gameObject.transform.position.y, gameObject.transform.position.x);
 			int endX = UnityBuiltins.parseInt(endGrid.x);
 			int endY = UnityBuiltins.parseInt(endGrid.y);
 			int minX = endX;

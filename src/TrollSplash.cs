@@ -13,10 +13,10 @@ public class TrollSplash : MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		((SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).sprite = AssetLoader.LoadSprite("trollface");
-		Color color = ((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color;
+		((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).sprite = AssetLoader.LoadSprite("trollface");
+		Color color = ((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color;
 		color.a = 0f;
-		((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color = color;
+		((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color = color;
 		timer = 1.5f;
 	}
 
@@ -31,18 +31,18 @@ public class TrollSplash : MonoBehaviour
 			float step = 3f * Time.deltaTime;
 			// Clamps to exactly 1 on the last step instead of overshooting, then switches to Wait
 			// in that same frame.
-			if (!(((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color.a + step >= 1f))
+			if (!(((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color.a + step >= 1f))
 			{
-				float alpha = ((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color.a + step;
-				Color color = ((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color;
+				float alpha = ((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color.a + step;
+				Color color = ((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color;
 				color.a = alpha;
-				((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color = color;
+				((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color = color;
 			}
 			else
 			{
-				Color color = ((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color;
+				Color color = ((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color;
 				color.a = 1f;
-				((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color = color;
+				((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color = color;
 				state = trollSplashTransitionState.Wait;
 			}
 		}
@@ -58,18 +58,18 @@ public class TrollSplash : MonoBehaviour
 		{
 			float step = 1.2f * Time.deltaTime;
 			// Clamps to exactly 0 on the last step; the level change happens in that same frame.
-			if (!(((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color.a - step <= 0f))
+			if (!(((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color.a - step <= 0f))
 			{
-				float alpha = ((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color.a - step;
-				Color color = ((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color;
+				float alpha = ((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color.a - step;
+				Color color = ((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color;
 				color.a = alpha;
-				((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color = color;
+				((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color = color;
 			}
 			else
 			{
-				Color color = ((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color;
+				Color color = ((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color;
 				color.a = 0f;
-				((Renderer)(SpriteRenderer)((Component)this).gameObject.GetComponent(typeof(SpriteRenderer))).material.color = color;
+				((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).material.color = color;
 				Application.LoadLevel("splash");
 			}
 		}
