@@ -20,7 +20,7 @@ public class AssetLoader : MonoBehaviour {
 		// http://docs.unity3d.com/ScriptReference/Sprite.html
 		// "You need to load these assets with Resources.Load and it returns an instance of type Texture and you must cast this result to Sprite."
 		if (Application.platform == RuntimePlatform.IPhonePlayer) {
-			return iOSHelper.LoadiOSSprite(name) as Sprite;
+			return iOSHelper.LoadiOSSprite(name);
 		} else if (Application.platform == RuntimePlatform.Android) {
 			return Resources.Load(name + android_suffix, typeof(Sprite)) as Sprite;
 		} else {
@@ -30,7 +30,7 @@ public class AssetLoader : MonoBehaviour {
 
 	public static Texture LoadTexture(string name) {
 		if (Application.platform == RuntimePlatform.IPhonePlayer) {
-			return iOSHelper.LoadiOSTexture(name) as Texture;
+			return iOSHelper.LoadiOSTexture(name);
 		} else if (Application.platform == RuntimePlatform.Android) {
 			return Resources.Load(name + android_suffix, typeof(Texture)) as Texture;
 		} else {

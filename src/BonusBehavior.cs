@@ -83,7 +83,7 @@ public class BonusBehavior : MonoBehaviour
 		Vector3 v = gameObject.transform.position;
 		v.z = z;
 		gameObject.transform.position = v;
-		((GUIText)label.GetComponent<GUIText>()).enabled = false;
+		label.GetComponent<GUIText>().enabled = false;
 		this.shown = false;
 	}
 	
@@ -95,9 +95,9 @@ public class BonusBehavior : MonoBehaviour
 		gameObject.transform.position = v;
 		// The label is only visible while the tile is shown and labels are enabled.
 		if (labelEnabled)
-			((GUIText)label.GetComponent<GUIText>()).enabled = true;
+			label.GetComponent<GUIText>().enabled = true;
 		else
-			((GUIText)label.GetComponent<GUIText>()).enabled = false;
+			label.GetComponent<GUIText>().enabled = false;
 		this.shown = true;
 	}
 	

@@ -11,7 +11,7 @@ public class CounterScript : MonoBehaviour
 	{
 		gameObject.GetComponent<GUIText>().font = numberFont;
 		int s = Screen.height / 10;
-		((GUIText)gameObject.GetComponent<GUIText>()).fontSize = s;
+		gameObject.GetComponent<GUIText>().fontSize = s;
 		UpdatePos();
 	}
 	
@@ -23,7 +23,7 @@ public class CounterScript : MonoBehaviour
 	{
 		// The text must always hold an integer, as Reset sets "0"; anything else makes Parse
 		// throw.
-		int count = int.Parse(((GUIText)gameObject.GetComponent<GUIText>()).text);
+		int count = int.Parse(gameObject.GetComponent<GUIText>().text);
 		// The count stops at 99.
 		if(count < 99) {
 			count++;
@@ -36,7 +36,7 @@ public class CounterScript : MonoBehaviour
 	public virtual void UpdatePos()
 	{
 		int bWidth = defines.GetBoardWidth();
-		float tWidth = ((GUIText)gameObject.GetComponent<GUIText>()).GetScreenRect().width;
+		float tWidth = gameObject.GetComponent<GUIText>().GetScreenRect().width;
 		float sWidth = Screen.width;
 		// Centres the text in the margin left of the board: with a screen of 800, board of 600 and
 		// text of 40, x = (100 - 40) / 2 = 30, giving 0.0375.

@@ -40,8 +40,8 @@ public class EndScene : MonoBehaviour
 		congratsLabel.transform.position = new Vector3(0.5f, congratsLabel.transform.position.y, congratsLabel.transform.position.z);
 		congratsLabel.transform.position = new Vector3(congratsLabel.transform.position.x, 0.9f, congratsLabel.transform.position.z);
 		congratsLabel.AddComponent(typeof(GUIText));
-		congratsLabel.GetComponent<GUIText>().anchor = (TextAnchor) TextAnchor.MiddleCenter;
-		congratsLabel.GetComponent<GUIText>().alignment = (TextAlignment) TextAlignment.Center;
+		congratsLabel.GetComponent<GUIText>().anchor = TextAnchor.MiddleCenter;
+		congratsLabel.GetComponent<GUIText>().alignment = TextAlignment.Center;
 		congratsLabel.GetComponent<GUIText>().color = Color.black;
 		congratsLabel.GetComponent<GUIText>().text = defines.__(StringId.CONGRATS);
 		congratsLabel.GetComponent<GUIText>().fontSize = congratsSize;
@@ -81,8 +81,8 @@ public class EndScene : MonoBehaviour
 		// time is not shown.
 		text = text.Replace("{0}", timeText);
 		
-		subtitleLabel.GetComponent<GUIText>().anchor = (TextAnchor) TextAnchor.MiddleCenter;
-		subtitleLabel.GetComponent<GUIText>().alignment = (TextAlignment) TextAlignment.Center;
+		subtitleLabel.GetComponent<GUIText>().anchor = TextAnchor.MiddleCenter;
+		subtitleLabel.GetComponent<GUIText>().alignment = TextAlignment.Center;
 		subtitleLabel.GetComponent<GUIText>().color = Color.black;
 		subtitleLabel.GetComponent<GUIText>().text = text;
 		subtitleLabel.GetComponent<GUIText>().fontSize = subtitleSize;
@@ -92,8 +92,8 @@ public class EndScene : MonoBehaviour
 		detailsLabel.transform.position = new Vector3(0.5f, detailsLabel.transform.position.y, detailsLabel.transform.position.z);
 		detailsLabel.transform.position = new Vector3(detailsLabel.transform.position.x, 0.5f, detailsLabel.transform.position.z);
 		detailsLabel.AddComponent(typeof(GUIText));
-		detailsLabel.GetComponent<GUIText>().anchor = (TextAnchor) TextAnchor.MiddleCenter;
-		detailsLabel.GetComponent<GUIText>().alignment = (TextAlignment) TextAlignment.Center;
+		detailsLabel.GetComponent<GUIText>().anchor = TextAnchor.MiddleCenter;
+		detailsLabel.GetComponent<GUIText>().alignment = TextAlignment.Center;
 		detailsLabel.GetComponent<GUIText>().color = Color.black;
 		detailsLabel.GetComponent<GUIText>().text = defines.__(StringId.CONGRATS_BODY);
 		detailsLabel.GetComponent<GUIText>().fontSize = textSize;
@@ -136,8 +136,8 @@ public class EndScene : MonoBehaviour
 		facebookLabel.transform.position = new Vector3(0.4f, facebookLabel.transform.position.y, facebookLabel.transform.position.z);
 		facebookLabel.transform.position = new Vector3(facebookLabel.transform.position.x, 0.1f, facebookLabel.transform.position.z);
 		facebookLabel.AddComponent(typeof(GUIText));
-		facebookLabel.GetComponent<GUIText>().anchor = (TextAnchor) TextAnchor.MiddleLeft;
-		facebookLabel.GetComponent<GUIText>().alignment = (TextAlignment) TextAlignment.Left;
+		facebookLabel.GetComponent<GUIText>().anchor = TextAnchor.MiddleLeft;
+		facebookLabel.GetComponent<GUIText>().alignment = TextAlignment.Left;
 		facebookLabel.GetComponent<GUIText>().color = Color.white;
 		facebookLabel.GetComponent<GUIText>().text = defines.__(StringId.SHARE_BUTTON);
 		facebookLabel.GetComponent<GUIText>().fontSize = textSize;
@@ -157,8 +157,8 @@ public class EndScene : MonoBehaviour
 		skipLabel.transform.position = new Vector3(0.93f, skipLabel.transform.position.y, skipLabel.transform.position.z);
 		skipLabel.transform.position = new Vector3(skipLabel.transform.position.x, 0.1f, skipLabel.transform.position.z);
 		skipLabel.AddComponent(typeof(GUIText));
-		skipLabel.GetComponent<GUIText>().anchor = (TextAnchor) TextAnchor.MiddleCenter;
-		skipLabel.GetComponent<GUIText>().alignment = (TextAlignment) TextAlignment.Center;
+		skipLabel.GetComponent<GUIText>().anchor = TextAnchor.MiddleCenter;
+		skipLabel.GetComponent<GUIText>().alignment = TextAlignment.Center;
 		skipLabel.GetComponent<GUIText>().color = Color.grey;
 		skipLabel.GetComponent<GUIText>().text = defines.__(StringId.SKIP);
 		skipLabel.GetComponent<GUIText>().fontSize = 34;

@@ -204,7 +204,7 @@ public class Globals : MonoBehaviour
         {
             float nowTime = Mathf.Floor((Time.time - timeStart));
             Debug.Log((("Adding " + nowTime) + " seconds to total play time"));
-            float totalTime = PlayerPrefs.GetFloat("TotalGameTime", ((float)(0)));
+            float totalTime = PlayerPrefs.GetFloat("TotalGameTime", 0);
             totalTime = (totalTime + nowTime);
             PlayerPrefs.SetFloat("TotalGameTime", totalTime);
             // Restarting the timer here keeps the pause, quit and destroy callbacks from adding
@@ -923,7 +923,7 @@ public class Globals : MonoBehaviour
     public virtual void ShowHelp()
     {
         // Google Analytics
-        googleAnalytics.LogEvent("Level", "HelpButtonClick", currentLevelName, ((long)(0)));
+        googleAnalytics.LogEvent("Level", "HelpButtonClick", currentLevelName, 0);
         // Get current level number
         int currentLevelNumber = PlayerPrefs.GetInt("CurrentLevel", 1);
         this.helpCanvas.ShowHelp(this.currentLevel.id, currentLevelNumber, this.hasHelp, currentHelp);
@@ -953,7 +953,7 @@ public class Globals : MonoBehaviour
     public virtual void ReloadLevel()
     {
         // Google Analytics
-        googleAnalytics.LogEvent("Level", "Reload", currentLevelName, ((long)(0)));
+        googleAnalytics.LogEvent("Level", "Reload", currentLevelName, 0);
         // Reload
         numberOfTries++;
         LoadLevel(currentLevelName, true);
@@ -1057,8 +1057,8 @@ public class Globals : MonoBehaviour
             if ((cl >= Defines.numberOfLevels))
             {
                 RecordPlayTime();
-                Debug.Log(("Total play time : " + PlayerPrefs.GetFloat("TotalGameTime", ((float)(0)))));
-                googleAnalytics.LogEvent("Game", "Finished", "Time", ((long)(PlayerPrefs.GetFloat("TotalGameTime", ((float)(0))))));
+                Debug.Log(("Total play time : " + PlayerPrefs.GetFloat("TotalGameTime", 0)));
+                googleAnalytics.LogEvent("Game", "Finished", "Time", ((long)(PlayerPrefs.GetFloat("TotalGameTime", 0))));
                 PlayerPrefs.SetInt("GameFinished", 1);
                 Debug.Log("Going to end of game screen");
                 Application.LoadLevel("end_screen");
@@ -1069,8 +1069,8 @@ public class Globals : MonoBehaviour
                 if ((cl > maxl))
                 {
                     PlayerPrefs.SetInt("MaxLevel", cl);
-                    googleAnalytics.LogEvent("Level", "Finished", currentLevelName, ((long)(0)));
-                    googleAnalytics.LogEvent("Level", "TotalAttempts", currentLevelName, ((long)(PlayerPrefs.GetInt(("NbAttempts_" + (cl - 1)), 1))));
+                    googleAnalytics.LogEvent("Level", "Finished", currentLevelName, 0);
+                    googleAnalytics.LogEvent("Level", "TotalAttempts", currentLevelName, PlayerPrefs.GetInt(("NbAttempts_" + (cl - 1)), 1));
                 }
                 PlayerPrefs.SetInt("CurrentLevel", cl);
                 BackToMenu();
@@ -1087,7 +1087,7 @@ public class Globals : MonoBehaviour
         int current_level = PlayerPrefs.GetInt("CurrentLevel", 1);
         int retry_shown = PlayerPrefs.GetInt(("RetryShown" + current_level), 0);
         // Google Analytics
-        googleAnalytics.LogEvent("Level", "Retry", currentLevelName, ((long)(0)));
+        googleAnalytics.LogEvent("Level", "Retry", currentLevelName, 0);
         int attempts = PlayerPrefs.GetInt(("NbAttempts_" + current_level), 0);
         attempts++;
         PlayerPrefs.SetInt(("NbAttempts_" + current_level), attempts);

@@ -79,7 +79,7 @@ public class HelpScript : MonoBehaviour
 		
 		// Expects {"help":[{"sentences":[{"type":...,"parameters":[...]}]}, ...]}; entry 0 is hint
 		// 1, entry 1 is hint 2.
-		SNode help_sentences = (SNode)(data["help"]);
+		SNode help_sentences = data["help"];
 			
 		// READ HELP_1 AND HELP_2
 		var j = 0;
@@ -97,7 +97,7 @@ public class HelpScript : MonoBehaviour
 			{
 				HelpSentence current_help_sentence = new HelpSentence();
 				
-				SNode sentence = (SNode)help_sentence["sentences"][k];
+				SNode sentence = help_sentence["sentences"][k];
 				
 				current_help_sentence.type = StringToHelpType((String)sentence["type"]);
 				

@@ -402,10 +402,8 @@ public class Hints : MonoBehaviour
 		// lower edge. It is centred on px so the hole stays over the piece.
 		double rect4Height = 2 * cameraHeight - bottomY - maskSize;
 		
-		float rect4PositionX = px;
-		
 		Vector3 rect4Position = rectObject4.transform.position;
-		rect4Position.x = (float)rect4PositionX;
+		rect4Position.x = px;
 		rectObject4.transform.position = rect4Position;		
 
 		double rect4PositionY04 = -cameraHeight + rect4Height / 2.0;
@@ -518,10 +516,8 @@ public class Hints : MonoBehaviour
 		double rect4Width02 = maskSize;
 		double rect4Height03 = 2 * cameraHeight - bottomY01 - maskSize;
 		
-		float rect4PositionX2 = px;
-		
 		Vector3 rect4Position03 = rectObject4.transform.position;
-		rect4Position03.x = (float)rect4PositionX2;
+		rect4Position03.x = px;
 		rectObject4.transform.position = rect4Position03;		
 		
 		double rect4PositionY04 = -cameraHeight + rect4Height03 / 2.0;

@@ -85,14 +85,14 @@ public class MobileMenuScript : MonoBehaviour
 		var num = PlayerPrefs.GetInt ("CurrentLevel", 1);
 		var max = PlayerPrefs.GetInt ("MaxLevel", 1);
 		if (num == max)
-			((GameObject.Find("Forward").GetComponent<GUITexture>() as Component) as Behaviour).enabled = false;
+			GameObject.Find("Forward").GetComponent<GUITexture>().enabled = false;
 		else
-			((GameObject.Find("Forward").GetComponent<GUITexture>() as Component) as Behaviour).enabled = true;
+			GameObject.Find("Forward").GetComponent<GUITexture>().enabled = true;
 
 		if (num == 1)
-			((GameObject.Find("Back").GetComponent<GUITexture>() as Component) as Behaviour).enabled = false;
+			GameObject.Find("Back").GetComponent<GUITexture>().enabled = false;
 		else
-			((GameObject.Find("Back").GetComponent<GUITexture>() as Component) as Behaviour).enabled = true;
+			GameObject.Find("Back").GetComponent<GUITexture>().enabled = true;
 	}
 
 	public virtual void Update ()
@@ -151,8 +151,8 @@ public class MobileMenuScript : MonoBehaviour
 		} else if (state == transitionState.FadeOut) {
 			// Once the fade-out begins, input and both buttons stay off until the scene changes.
 			disableUI = true;
-			((GameObject.Find("Forward").GetComponent<GUITexture>() as Component) as Behaviour).enabled = false;
-			((GameObject.Find("Back").GetComponent<GUITexture>() as Component) as Behaviour).enabled = false;
+			GameObject.Find("Forward").GetComponent<GUITexture>().enabled = false;
+			GameObject.Find("Back").GetComponent<GUITexture>().enabled = false;
 			var alpha1 = 1.3f * Time.deltaTime;
 			if (levelLabel.GetComponent<GUIText>().material.color.a - alpha1 > 0.0f) {
 				var labelText = levelLabel.GetComponent<GUIText>();

@@ -41,7 +41,7 @@ public class ReloadScript : MonoBehaviour
 		position.y = centerY;
 		gameObject.transform.position = position;
 		gameObject.GetComponent<AudioSource>().volume = 0.75f;
-		((whiteScreen.GetComponent<GUITexture>() as Component) as Behaviour).enabled = false;
+		whiteScreen.GetComponent<GUITexture>().enabled = false;
 	}
 
 	public virtual void Update ()
@@ -64,7 +64,7 @@ public class ReloadScript : MonoBehaviour
 		// overlay.
 		if (whiteScreen.GetComponent<GUITexture>().color.a >= 0.7f) {
 			whiteScreen.GetComponent<GUITexture>().color = Color.white;
-			((whiteScreen.GetComponent<GUITexture>() as Component) as Behaviour).enabled = false;
+			whiteScreen.GetComponent<GUITexture>().enabled = false;
 			flashing = false;
 		}
 	}
@@ -79,7 +79,7 @@ public class ReloadScript : MonoBehaviour
 
 		color.a = startAlpha;
 		whiteScreen.GetComponent<GUITexture>().color = color;
-		((whiteScreen.GetComponent<GUITexture>() as Component) as Behaviour).enabled = true;
+		whiteScreen.GetComponent<GUITexture>().enabled = true;
 		flashing = true;
 	}
 

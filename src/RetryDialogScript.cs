@@ -52,14 +52,14 @@ public class RetryDialogScript : MonoBehaviour
 			Rect position = default(Rect);
 			// Full-width band covering the middle third of the screen, e.g. a 900-pixel screen
 			// gives y = 300 and height 300.
-			position.Set(0f, (float)(Screen.height / 3), (float)Screen.width, (float)(Screen.height / 3));
+			position.Set(0f, Screen.height / 3, Screen.width, Screen.height / 3);
 			GUIDrawRect(position, Color.gray);
 			if (RuntimeServices.EqualityOperator(_staticLabelStyle, null))
 			{
 				_staticLabelStyle = new GUIStyle();
 			}
 			Rect position2 = default(Rect);
-			position2.Set(0f, (float)(Screen.height / 3), (float)Screen.width, (float)(Screen.height / 3));
+			position2.Set(0f, Screen.height / 3, Screen.width, Screen.height / 3);
 			_staticLabelStyle.font = label_font;
 			// Font size follows screen height, e.g. 900 / 20 = 45.
 			_staticLabelStyle.fontSize = Screen.height / 20;
