@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using UnityEngine;
 using System.Collections;
 using System;
@@ -616,19 +615,19 @@ public class Hints : MonoBehaviour
 	/// </summary>
 	public void ShowMoveFor(object move)
 	{
-		if(RuntimeServices.EqualityOperator(move, "SU") || RuntimeServices.EqualityOperator(move, "BU"))
+		if(Equals(move, "SU") || Equals(move, "BU"))
 			ShowSwipeUp();
 		
-		if(RuntimeServices.EqualityOperator(move, "SD") || RuntimeServices.EqualityOperator(move, "BD"))
+		if(Equals(move, "SD") || Equals(move, "BD"))
 			ShowSwipeDown();
 		
-		if(RuntimeServices.EqualityOperator(move, "SL") || RuntimeServices.EqualityOperator(move, "BL"))
+		if(Equals(move, "SL") || Equals(move, "BL"))
 			ShowSwipeLeft();
 		
-		if(RuntimeServices.EqualityOperator(move, "SR") || RuntimeServices.EqualityOperator(move, "BR"))
+		if(Equals(move, "SR") || Equals(move, "BR"))
 			ShowSwipeRight();
 
-		if(RuntimeServices.EqualityOperator(move, "TG"))
+		if(Equals(move, "TG"))
 			ShowTap();
 	}
 

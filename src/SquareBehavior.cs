@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using System;
 using UnityEngine;
 using UnityScript.Lang;
@@ -366,7 +365,7 @@ public class SquareBehavior : MonoBehaviour
 					if (cell >= 2)
 					{
 						cell--;
-						string bonusName = RuntimeServices.op_Addition("Bonus", cell.ToString());
+						string bonusName = "Bonus" + cell;
 						GameObject bonusObject = GameObject.Find(bonusName);
 						BonusBehavior bonusBehavior = (BonusBehavior)bonusObject.GetComponent(typeof(BonusBehavior));
 						StartCoroutine_Auto(bonusBehavior.Clear());

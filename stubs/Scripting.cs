@@ -16,23 +16,6 @@ namespace Boo.Lang.Runtime
 				return Convert.ToString(value, CultureInfo.InvariantCulture);
 			return Convert.ChangeType(value, toType, CultureInfo.InvariantCulture);
 		}
-
-		public static string op_Addition(string lhs, string rhs)
-		{
-			return lhs + rhs;
-		}
-
-		/// <summary>Numbers compare by value, anything else by Equals; null equals only null.</summary>
-		public static bool EqualityOperator(object lhs, object rhs)
-		{
-			if (ReferenceEquals(lhs, rhs))
-				return true;
-			if (lhs == null || rhs == null)
-				return false;
-			if (lhs is IConvertible && rhs is IConvertible && !(lhs is string) && !(rhs is string))
-				return Convert.ToDouble(lhs, CultureInfo.InvariantCulture) == Convert.ToDouble(rhs, CultureInfo.InvariantCulture);
-			return lhs.Equals(rhs);
-		}
 	}
 }
 
