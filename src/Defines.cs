@@ -52,17 +52,16 @@ public class Defines : MonoBehaviour
 		{
 			text = RuntimeServices.Coerce(text, typeof(string));
 		}
-		JSONNode jSONNode = JSON.Parse((string)text);
-		soluce.id = (string)jSONNode["soluce"]["id"];
-		soluce.pkg = (string)jSONNode["soluce"]["pkg"];
-		int num = 0;
-		num = 0;
+		JSONNode jsonData = JSON.Parse((string)text);
+		soluce.id = (string)jsonData["soluce"]["id"];
+		soluce.pkg = (string)jsonData["soluce"]["pkg"];
+		int i = 0;
 		// The loop copies one entry per element of the moves array, in order. An empty or missing
 		// moves array copies nothing and leaves soluce.moves as Soluce created it.
-		while (num < jSONNode["soluce"]["moves"].Count)
+		while (i < jsonData["soluce"]["moves"].Count)
 		{
-			soluce.moves[num] = jSONNode["soluce"]["moves"][num];
-			num++;
+			soluce.moves[i] = jsonData["soluce"]["moves"][i];
+			i++;
 		}
 		return soluce;
 	}
@@ -89,8 +88,8 @@ public class Defines : MonoBehaviour
 	{
 		// Every TextAsset under Resources/Levels counts as a level, so any extra text file in that
 		// folder raises the count.
-		object[] array = Resources.LoadAll("Levels", typeof(TextAsset));
-		Defines.numberOfLevels = array.GetLength(0);
+		object[] levels = Resources.LoadAll("Levels", typeof(TextAsset));
+		Defines.numberOfLevels = levels.GetLength(0);
 	}
 
 	public virtual void Update()
@@ -115,17 +114,17 @@ public class Defines : MonoBehaviour
 	{
 		Vector2 result = default(Vector2);
 		// For an orthographic camera, the full visible height is twice orthographicSize.
-		float num = Camera.main.GetComponent<Camera>().orthographicSize * 2f;
-		float num2 = (num - num * (1f / 100f)) * AssetLoader.boardRatio;
-		float num3 = num2 / this.gridHeight;
-		float num4 = this.gridWidth * num3;
+		float visibleHeight = Camera.main.GetComponent<Camera>().orthographicSize * 2f;
+		float boardHeight = (visibleHeight - visibleHeight * (1f / 100f)) * AssetLoader.boardRatio;
+		float cellSize = boardHeight / this.gridHeight;
+		float boardWidth = this.gridWidth * cellSize;
 		// Worked example: orthographicSize 5 and boardRatio 1 give a visible height of 10. The
 		// board height is 9.9, the cell size is 9.9/12 = 0.825 and the board width is 16*0.825 =
 		// 13.2. Cell (0,0) then has x = 0.4125 - 6.6 = -6.1875.
-		result.x = (float)x * num3 + num3 / 2f - num4 / 2f;
+		result.x = x * cellSize + cellSize / 2f - boardWidth / 2f;
 		// World y grows upward while rows grow downward, so the row offset is subtracted from the
 		// top edge. In the same example, row 0 gives y = 4.95 - 0.4125 = 4.5375.
-		result.y = num2 / 2f - ((float)y * num3 + num3 / 2f);
+		result.y = boardHeight / 2f - (y * cellSize + cellSize / 2f);
 		return result;
 	}
 
@@ -136,11 +135,10 @@ public class Defines : MonoBehaviour
 	/// </summary>
 	public virtual string __(StringId id)
 	{
-		StringId stringId = id;
 		string result;
 		if (Application.systemLanguage == SystemLanguage.French)
 		{
-			switch (stringId)
+			switch (id)
 			{
 			case StringId.SWIPE_RIGHT:
 				result = "Balayez à droite";
@@ -245,7 +243,7 @@ public class Defines : MonoBehaviour
 		}
 		else if (Application.systemLanguage == SystemLanguage.Spanish)
 		{
-			switch (stringId)
+			switch (id)
 			{
 			case StringId.SWIPE_RIGHT:
 				result = "Deslízate a la derecha";
@@ -347,7 +345,7 @@ public class Defines : MonoBehaviour
 		}
 		else if (Application.systemLanguage == SystemLanguage.German)
 		{
-			switch (stringId)
+			switch (id)
 			{
 			case StringId.SWIPE_RIGHT:
 				result = "Bitte Streichen Sie nach rechts";
@@ -447,7 +445,7 @@ public class Defines : MonoBehaviour
 				return result;
 			}
 		}
-		switch (stringId)
+		switch (id)
 		{
 		case StringId.SWIPE_RIGHT:
 			result = "Please swipe right";
@@ -560,11 +558,11 @@ public class Defines : MonoBehaviour
 	/// </summary>
 	public virtual int GetBoardWidth()
 	{
-		float num = (float)Screen.height;
-		float num2 = (num - num * (1f / 100f)) * AssetLoader.boardRatio;
-		float num3 = num2 / this.gridHeight;
-		float num4 = this.gridWidth * num3;
-		return (int)num4;
+		float screenHeight = Screen.height;
+		float boardHeight = (screenHeight - screenHeight * (1f / 100f)) * AssetLoader.boardRatio;
+		float cellSize = boardHeight / this.gridHeight;
+		float boardWidth = this.gridWidth * cellSize;
+		return (int)boardWidth;
 	}
 
 	/// <summary>
@@ -576,14 +574,14 @@ public class Defines : MonoBehaviour
 	public virtual Vector2 GetGridPositionForObjectOnScreenAt(float y, float x)
 	{
 		Vector2 result = default(Vector2);
-		float num = Camera.main.GetComponent<Camera>().orthographicSize * 2f;
-		float num2 = (num - num * (1f / 100f)) * AssetLoader.boardRatio;
-		float num3 = num2 / this.gridHeight;
-		float num4 = this.gridWidth * num3;
+		float visibleHeight = Camera.main.GetComponent<Camera>().orthographicSize * 2f;
+		float boardHeight = (visibleHeight - visibleHeight * (1f / 100f)) * AssetLoader.boardRatio;
+		float cellSize = boardHeight / this.gridHeight;
+		float boardWidth = this.gridWidth * cellSize;
 		// With the earlier numbers, x = -6.1875 gives floor((−6.1875 + 6.6)/0.825) = floor(0.5) =
 		// 0.
-		result.x = UnityBuiltins.parseInt(Mathf.Floor((x + num4 / 2f) / num3));
-		result.y = UnityBuiltins.parseInt(Mathf.Floor((num2 / 2f - y) / num3));
+		result.x = UnityBuiltins.parseInt(Mathf.Floor((x + boardWidth / 2f) / cellSize));
+		result.y = UnityBuiltins.parseInt(Mathf.Floor((boardHeight / 2f - y) / cellSize));
 		return result;
 	}
 
@@ -592,14 +590,14 @@ public class Defines : MonoBehaviour
 	/// </summary>
 	public virtual void MoveObjectAt(GameObject @object, int y, int x)
 	{
-		Vector2 objectScreenPositionForGridAt = this.GetObjectScreenPositionForGridAt(y, x);
+		Vector2 screenPosition = this.GetObjectScreenPositionForGridAt(y, x);
 		// transform.position returns a copy, so each change is made on a local and then assigned
 		// back.
 		Vector3 position = @object.transform.position;
-		position.x = objectScreenPositionForGridAt.x;
+		position.x = screenPosition.x;
 		@object.transform.position = position;
 		Vector3 position2 = @object.transform.position;
-		position2.y = objectScreenPositionForGridAt.y;
+		position2.y = screenPosition.y;
 		@object.transform.position = position2;
 	}
 
