@@ -115,26 +115,26 @@ public partial class HelpCanvasScript : MonoBehaviour
 			else
 				((Text)creditsLabel.GetComponent(typeof(Text))).text = defines.__(StringId.CREDITS)+" "+credits;
 		
-			int is_help1_unlockable = PlayerPrefs.GetInt("Help1Unlocked_"+levelIndex,0);
-			int is_help2_unlockable = PlayerPrefs.GetInt("Help2Unlocked_"+levelIndex,0);
+			int is_help1_unlocked = PlayerPrefs.GetInt("Help1Unlocked_"+levelIndex,0);
+			int is_help2_unlocked = PlayerPrefs.GetInt("Help2Unlocked_"+levelIndex,0);
 			
 			// Out of credits on a paying level: already unlocked hints still show, otherwise the
 			// stuck message; the buy button shows either way.
 			if(credits == 0 && levelIndex >= indexPayingHints)
 			{
-				if(is_help1_unlockable == 0 && is_help2_unlockable == 0)
+				if(is_help1_unlocked == 0 && is_help2_unlocked == 0)
 				{
 					noHelpLabel.SetActive(true);
 					((Text)noHelpLabel.GetComponent(typeof(Text))).text = defines.__(StringId.STUCK);
 				}
 				else
-					SetupHints(id, levelIndex, hasHelp, currentHelp, is_help1_unlockable, is_help2_unlockable);
+					SetupHints(id, levelIndex, hasHelp, currentHelp, is_help1_unlocked, is_help2_unlocked);
 				buyButton.SetActive(true);
 			}
 			else
 			{
 				buyButton.SetActive(false);
-				SetupHints(id, levelIndex, hasHelp, currentHelp, is_help1_unlockable, is_help2_unlockable);
+				SetupHints(id, levelIndex, hasHelp, currentHelp, is_help1_unlocked, is_help2_unlocked);
 			}
 		}
 		mainPanel.SetActive(true);
@@ -214,8 +214,8 @@ public partial class HelpCanvasScript : MonoBehaviour
 	
 	public virtual void UnlockHint2()
 	{
-		int is_help1_unlocked = PlayerPrefs.GetInt("Help2Unlocked_"+levelIndex,0);
-		if(is_help1_unlocked == 1)
+		int is_help2_unlocked = PlayerPrefs.GetInt("Help2Unlocked_"+levelIndex,0);
+		if(is_help2_unlocked == 1)
 			return;
 			
 		int credits = PlayerPrefs.GetInt("HelpCredits",0);
