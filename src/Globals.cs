@@ -104,12 +104,9 @@ public class Globals : MonoBehaviour
 
     public static Vector2 GetMainGameViewSize()
     {
-        Type T = null;
-        T = Type.GetType("UnityEditor.GameView,UnityEditor");
-        System.Reflection.MethodInfo GetSizeOfMainGameView = null;
-        GetSizeOfMainGameView = T.GetMethod("GetSizeOfMainGameView", (System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static));
-        System.Object Res = null;
-        Res = GetSizeOfMainGameView.Invoke(null, null);
+        Type T = Type.GetType("UnityEditor.GameView,UnityEditor");
+        System.Reflection.MethodInfo GetSizeOfMainGameView = T.GetMethod("GetSizeOfMainGameView", (System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static));
+        System.Object Res = GetSizeOfMainGameView.Invoke(null, null);
         return ((Vector2)(Res));
     }
 
@@ -123,7 +120,6 @@ public class Globals : MonoBehaviour
         defines.SetGridSize(w, h);
         int i = 0;
         int j = 0;
-        i = 0;
         for (; i < h; i++)
         {
             j = 0;
@@ -158,7 +154,6 @@ public class Globals : MonoBehaviour
         level.square_y = UnityBuiltins.parseInt(((string)(jsonData["level"]["square_y"])));
         int i = 0;
         int j = 0;
-        i = 0;
         for (; i < UnityBuiltins.parseInt(defines.gridHeight); i++)
         {
             j = 0;
@@ -276,8 +271,7 @@ public class Globals : MonoBehaviour
             }
             else
             {
-                int levelNumber = 1;
-                levelNumber = PlayerPrefs.GetInt("CurrentLevel", 1);
+                int levelNumber = PlayerPrefs.GetInt("CurrentLevel", 1);
                 if (hintsEnabled)
                 {
                     hints.Init(levelNumber);
@@ -335,24 +329,24 @@ public class Globals : MonoBehaviour
         // applies the same threshold of 5.
         if ((5 > currentLevel))
         {
-            int i = 0;
+            int alpha = 0;
             Color color = ((GUITexture)(this.helpButton.GetComponent(typeof(GUITexture)))).color;
-            color.a = i;
+            color.a = alpha;
             ((GUITexture)(this.helpButton.GetComponent(typeof(GUITexture)))).color = color;
         }
         else
         {
-            int i = 1;
+            int alpha = 1;
             Color color = ((GUITexture)(this.helpButton.GetComponent(typeof(GUITexture)))).color;
-            color.a = i;
+            color.a = alpha;
             ((GUITexture)(this.helpButton.GetComponent(typeof(GUITexture)))).color = color;
         }
         // SHOW POPUP ON LEVEL 14:
         if ((currentLevel == 14))
         {
             // Each popup is shown only once per install, tracked by its own prompt_<level> flag.
-            int showTwoDimensionalInfo = PlayerPrefs.GetInt("prompt_14", 0);
-            if ((showTwoDimensionalInfo == 0))
+            int promptShown = PlayerPrefs.GetInt("prompt_14", 0);
+            if ((promptShown == 0))
             {
                 GameObject.Find("ETC").SendMessage("Prompt", null);
                 PlayerPrefs.SetInt("prompt_14", 1);
@@ -361,8 +355,8 @@ public class Globals : MonoBehaviour
         // SHOW POPUP ON LEVEL 30:
         if ((currentLevel == 30))
         {
-            int showTwoDimensionalInfo = PlayerPrefs.GetInt("prompt_30", 0);
-            if ((showTwoDimensionalInfo == 0))
+            int promptShown = PlayerPrefs.GetInt("prompt_30", 0);
+            if ((promptShown == 0))
             {
                 GameObject.Find("ETC").SendMessage("Prompt", null);
                 PlayerPrefs.SetInt("prompt_30", 1);
@@ -371,18 +365,18 @@ public class Globals : MonoBehaviour
         // SHOW POPUP ON LEVEL 45:
         if ((currentLevel == 45))
         {
-            int showTwoDimensionalInfo = PlayerPrefs.GetInt("prompt_45", 0);
-            if ((showTwoDimensionalInfo == 0))
+            int promptShown = PlayerPrefs.GetInt("prompt_45", 0);
+            if ((promptShown == 0))
             {
                 GameObject.Find("ETC").SendMessage("Prompt", null);
                 PlayerPrefs.SetInt("prompt_45", 1);
             }
         }
         // Setup UI touch areas
-        int ow = Screen.width;
+        int screenWidth = Screen.width;
         // Width of each side margin beside the board. Update uses it as the size of the corner
         // touch zones. Example: a 1024 px screen with a 768 px board gives 128.
-        this.menuItemW = ((ow - defines.GetBoardWidth()) / 2);
+        this.menuItemW = ((screenWidth - defines.GetBoardWidth()) / 2);
         if ((editor_mode == true))
         {
             SetCurrentSelector(CurrentControl.Toggle);
@@ -404,7 +398,6 @@ public class Globals : MonoBehaviour
         copy.square_y = obj.square_y;
         int i = 0;
         int j = 0;
-        i = 0;
         for (; i < UnityBuiltins.parseInt(defines.gridHeight); i++)
         {
             j = 0;
@@ -440,9 +433,9 @@ public class Globals : MonoBehaviour
             }
             else
             {
-                string anyString = ((string)(name));
+                string levelName = ((string)(name));
                 string levelFilePath = ((Application.dataPath + "/../Levels/")
-                            + (anyString + ".json"));
+                            + (levelName + ".json"));
                 currentLevel = LoadLevelFromFile(levelFilePath);
             }
         }
@@ -638,7 +631,6 @@ public class Globals : MonoBehaviour
         // remove previous bonus1
         int i = 0;
         int j = 0;
-        i = 0;
         for (; i < UnityBuiltins.parseInt(defines.gridHeight); i++)
         {
             j = 0;
@@ -838,7 +830,6 @@ public class Globals : MonoBehaviour
         level["level"]["square_y"].AsInt = editor_square_y;
         int i = 0;
         int j = 0;
-        i = 0;
         for (; i < UnityBuiltins.parseInt(defines.gridHeight); i++)
         {
             j = 0;
