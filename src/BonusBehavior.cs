@@ -117,14 +117,12 @@ public class BonusBehavior : MonoBehaviour
 	{
 		float screenHeight, screenWidth, camOrthographicHalfSize, camOrthographicHalfWidth;
 		
-		float x_ = x;
 		Vector3 p = gameObject.transform.position;
-		p.x = x_;
+		p.x = x;
 		gameObject.transform.position = p;
 		
-		float y_ = y;
 		p = gameObject.transform.position;
-		p.y = y_;
+		p.y = y;
 		gameObject.transform.position = p;
 		
 		screenHeight = Screen.height;
@@ -141,18 +139,16 @@ public class BonusBehavior : MonoBehaviour
  		var px = (x + camOrthographicHalfWidth) * screenWidth / ww;
 		px = px / screenWidth;
 		
-		var rx = px;
 		var v = label.transform.position;
-		v.x = rx;
+		v.x = px;
 		label.transform.position = v;
 		
  		// Same conversion for y: with orthographic half size 6, y = -6 gives 0 and y = 6 gives 1.
  		var py = (y + camOrthographicHalfSize) * screenHeight / wh;
 		py = py / screenHeight;
 		
-		var ry = py;
 		var v2 = label.transform.position;
-		v2.y = ry;
+		v2.y = py;
 		label.transform.position = v2;
 	}
 

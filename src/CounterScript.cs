@@ -44,15 +44,13 @@ public class CounterScript : MonoBehaviour
 		var wT = (wS - tWidth) / 2;
 		
 		var fx = wT / sWidth;
-		var rx = fx;
 		var v = gameObject.transform.position;
-		v.x = rx;
+		v.x = fx;
 		gameObject.transform.position = v;
 		
 		var fy = 0.82f;
-		var ry = fy;
 		var v2 = gameObject.transform.position;
-		v2.y = ry;
+		v2.y = fy;
 		gameObject.transform.position = v2;
 	}
 	

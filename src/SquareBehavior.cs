@@ -111,11 +111,10 @@ public class SquareBehavior : MonoBehaviour
 			square_stop = Mathf.Max(square_stop, globals.ball_x + 1);
 		}
 		int stop = UnityBuiltins.parseInt(square_stop);
-		int result;
 		// A blocked move is not counted, logged or animated.
 		if (stop == globals.square_x)
 		{
-			result = 0;
+			return false;
 		}
 		else
 		{
@@ -128,9 +127,8 @@ public class SquareBehavior : MonoBehaviour
 			mode = squareState.Left;
 			// animating stays true until Update reaches the target.
 			globals.animating = true;
-			result = 1;
+			return true;
 		}
-		return result != 0;
 	}
 
 	/// <summary>
@@ -155,10 +153,9 @@ public class SquareBehavior : MonoBehaviour
 			square_stop = Mathf.Min(square_stop, globals.ball_x - 1);
 		}
 		int stop = UnityBuiltins.parseInt(square_stop);
-		int result;
 		if (stop == globals.square_x)
 		{
-			result = 0;
+			return false;
 		}
 		else
 		{
@@ -168,9 +165,8 @@ public class SquareBehavior : MonoBehaviour
 			square_stop = defines.GetObjectScreenPositionForGridAt(globals.square_y, globals.square_x).x;
 			mode = squareState.Right;
 			globals.animating = true;
-			result = 1;
+			return true;
 		}
-		return result != 0;
 	}
 
 	/// <summary>
@@ -195,10 +191,9 @@ public class SquareBehavior : MonoBehaviour
 			square_stop = Mathf.Max(square_stop, globals.ball_y + 1);
 		}
 		int stop = UnityBuiltins.parseInt(square_stop);
-		int result;
 		if (stop == globals.square_y)
 		{
-			result = 0;
+			return false;
 		}
 		else
 		{
@@ -209,9 +204,8 @@ public class SquareBehavior : MonoBehaviour
 			square_stop = defines.GetObjectScreenPositionForGridAt(globals.square_y, globals.square_x).y;
 			mode = squareState.Up;
 			globals.animating = true;
-			result = 1;
+			return true;
 		}
-		return result != 0;
 	}
 
 	/// <summary>
@@ -235,10 +229,9 @@ public class SquareBehavior : MonoBehaviour
 			square_stop = Mathf.Min(square_stop, globals.ball_y - 1);
 		}
 		int stop = UnityBuiltins.parseInt(square_stop);
-		int result;
 		if (stop == globals.square_y)
 		{
-			result = 0;
+			return false;
 		}
 		else
 		{
@@ -248,9 +241,8 @@ public class SquareBehavior : MonoBehaviour
 			square_stop = defines.GetObjectScreenPositionForGridAt(globals.square_y, globals.square_x).y;
 			mode = squareState.Down;
 			globals.animating = true;
-			result = 1;
+			return true;
 		}
-		return result != 0;
 	}
 
 	/// <summary>
@@ -351,9 +343,8 @@ public class SquareBehavior : MonoBehaviour
 			{
 				maxY = endY;
 			}
-			int row = 0;
+			int row = minY;
 			int col = 0;
-			row = minY;
 			for (; row <= maxY; row++)
 			{
 				for (col = minX; col <= maxX; col++)
