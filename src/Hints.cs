@@ -317,16 +317,16 @@ public class Hints : MonoBehaviour
 		rect2Position.x = (float)rect2PositionX;
 		rectObject2.transform.position = rect2Position;
 		
-		double rect2PositionY03 = -cameraHeight + rect2Height / 2.0;
+		double rect2PositionY = -cameraHeight + rect2Height / 2.0;
 		
-		Vector3 rect2Position02 = rectObject2.transform.position;
-		rect2Position02.y = (float)rect2PositionY03;
-		rectObject2.transform.position = rect2Position02;
+		Vector3 rect2Position2 = rectObject2.transform.position;
+		rect2Position2.y = (float)rect2PositionY;
+		rectObject2.transform.position = rect2Position2;
 		
-		int zValue02 = -5;
+		int zValue2 = -5;
 		
 		Vector3 rect2ZPosition = rectObject2.transform.position;
-		rect2ZPosition.z = zValue02;
+		rect2ZPosition.z = zValue2;
 		rectObject2.transform.position = rect2ZPosition;
 
 		double rect2Width = leftX;
@@ -345,10 +345,10 @@ public class Hints : MonoBehaviour
 		
 		(rectObject3.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = mySprite;
 		
-		const float C_NEW_ALPHA03 = 0;
+		const float C_NEW_ALPHA3 = 0;
 		
 		Color color3 = (rectObject3.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).color;
-		color3.a = C_NEW_ALPHA03;
+		color3.a = C_NEW_ALPHA3;
 		(rectObject3.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).color = color3;
 		
 		// The left band mirrors the right one: rightX is the width from the view's left edge to
@@ -363,14 +363,14 @@ public class Hints : MonoBehaviour
 		
 		double rect3PositionY = -cameraHeight + rect3Height / 2.0;
 		
-		Vector3 rect3Position02 = rectObject3.transform.position;
-		rect3Position02.y = (float)rect3PositionY;
-		rectObject3.transform.position = rect3Position02;
+		Vector3 rect3Position2 = rectObject3.transform.position;
+		rect3Position2.y = (float)rect3PositionY;
+		rectObject3.transform.position = rect3Position2;
 		
-		int zValue03 = -5;
+		int zValue3 = -5;
 		
 		Vector3 rect3ZPosition = rectObject3.transform.position;
-		rect3ZPosition.z = zValue03;
+		rect3ZPosition.z = zValue3;
 		rectObject3.transform.position = rect3ZPosition;
 		
 		double rect3Width = rightX;
@@ -389,10 +389,10 @@ public class Hints : MonoBehaviour
 		
 		(rectObject4.GetComponent(typeof (SpriteRenderer)) as SpriteRenderer).sprite = mySprite;
 		
-		const float C_NEW_ALPHA04 = 0;
+		const float C_NEW_ALPHA4 = 0;
 		
 		Color color4 = (rectObject4.GetComponent(typeof (SpriteRenderer)) as SpriteRenderer).color;
-		color4.a = C_NEW_ALPHA04;
+		color4.a = C_NEW_ALPHA4;
 		(rectObject4.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).color = color4;
 		
 		double rect4Width = maskSize;
@@ -405,16 +405,16 @@ public class Hints : MonoBehaviour
 		rect4Position.x = px;
 		rectObject4.transform.position = rect4Position;		
 
-		double rect4PositionY04 = -cameraHeight + rect4Height / 2.0;
+		double rect4PositionY = -cameraHeight + rect4Height / 2.0;
 		
-		Vector3 rect4Position02 = rectObject4.transform.position;
-		rect4Position02.y = (float)rect4PositionY04;
-		rectObject4.transform.position = rect4Position02;
+		Vector3 rect4Position2 = rectObject4.transform.position;
+		rect4Position2.y = (float)rect4PositionY;
+		rectObject4.transform.position = rect4Position2;
 		
-		int zValue04 = -5;
+		int zValue4 = -5;
 		
 		Vector3 rect4ZPosition = rectObject4.transform.position;
-		rect4ZPosition.z = zValue04;
+		rect4ZPosition.z = zValue4;
 		rectObject4.transform.position = rect4ZPosition;
 		
 		Vector3 rect4Scale = rectObject4.transform.localScale;
@@ -445,93 +445,93 @@ public class Hints : MonoBehaviour
 		float cameraWidth = cameraHeight * width / height;
 
 		// SQUARE 1
-		double bottomY01 = (cameraHeight - py - (maskSize/2));
-		double rect1PositionY = cameraHeight - bottomY01 / 2.0;
+		double bottomY = (cameraHeight - py - (maskSize/2));
+		double rect1PositionY = cameraHeight - bottomY / 2.0;
 
-		Vector3 rect1Position2 = rectObject1.transform.position;
-		rect1Position2.y = (float)rect1PositionY;
-		rectObject1.transform.position = rect1Position2;
+		Vector3 rect1Position = rectObject1.transform.position;
+		rect1Position.y = (float)rect1PositionY;
+		rectObject1.transform.position = rect1Position;
 
-		float rect1Width2 = 2 * cameraWidth;
-		Vector3 rect1Scale03 = rectObject1.transform.localScale;
-		rect1Scale03.x = rect1Width2;
-		rectObject1.transform.localScale = rect1Scale03;
+		float rect1Width = 2 * cameraWidth;
+		Vector3 rect1Scale = rectObject1.transform.localScale;
+		rect1Scale.x = rect1Width;
+		rectObject1.transform.localScale = rect1Scale;
 
-		double rect1Height2 = bottomY01;
-		Vector3 rect1Scale04 = rectObject1.transform.localScale;
-		rect1Scale04.y = (float)rect1Height2;
-		rectObject1.transform.localScale = rect1Scale04;
+		double rect1Height = bottomY;
+		Vector3 rect1Scale2 = rectObject1.transform.localScale;
+		rect1Scale2.y = (float)rect1Height;
+		rectObject1.transform.localScale = rect1Scale2;
 
 
 		// SQUARE 2
-		double leftX02 = (cameraWidth - px - maskSize / 2.0);
-		double rect2Height3 = 2 * cameraHeight - bottomY01;
+		double leftX = (cameraWidth - px - maskSize / 2.0);
+		double rect2Height = 2 * cameraHeight - bottomY;
 		
-		double rect2PositionX05 = cameraWidth - leftX02 / 2.0;
-		Vector3 rect2Position03 = rectObject2.transform.position;
-		rect2Position03.x = (float)rect2PositionX05;
-		rectObject2.transform.position = rect2Position03;
+		double rect2PositionX = cameraWidth - leftX / 2.0;
+		Vector3 rect2Position = rectObject2.transform.position;
+		rect2Position.x = (float)rect2PositionX;
+		rectObject2.transform.position = rect2Position;
 		
-		double rect2PositionY03 = -cameraHeight + rect2Height3 / 2.0;
-		Vector3 rect2Position04 = rectObject2.transform.position;
-		rect2Position04.y = (float)rect2PositionY03;
-		rectObject2.transform.position = rect2Position04;
+		double rect2PositionY = -cameraHeight + rect2Height / 2.0;
+		Vector3 rect2Position2 = rectObject2.transform.position;
+		rect2Position2.y = (float)rect2PositionY;
+		rectObject2.transform.position = rect2Position2;
 		
-		double rect2Width02 = leftX02;
-		Vector3 rect2Scale03 = rectObject2.transform.localScale;
-		rect2Scale03.x = (float)rect2Width02;
-		rectObject2.transform.localScale = rect2Scale03;
+		double rect2Width = leftX;
+		Vector3 rect2Scale = rectObject2.transform.localScale;
+		rect2Scale.x = (float)rect2Width;
+		rectObject2.transform.localScale = rect2Scale;
 		
-		double rect2Height4 = rect2Height3;
-		Vector3 rect2Scale04 = rectObject2.transform.localScale;
-		rect2Scale04.y = (float)rect2Height4;
-		rectObject2.transform.localScale = rect2Scale04;
+		double rect2Height2 = rect2Height;
+		Vector3 rect2Scale2 = rectObject2.transform.localScale;
+		rect2Scale2.y = (float)rect2Height2;
+		rectObject2.transform.localScale = rect2Scale2;
 
 		// SQUARE 3
-		double rightX03 = (cameraWidth + px - maskSize / 2.0);
-		double rect3Height3 = 2 * cameraHeight - bottomY01;
+		double rightX = (cameraWidth + px - maskSize / 2.0);
+		double rect3Height = 2 * cameraHeight - bottomY;
 		
-		double rect3PositionX06 = -cameraWidth + rightX03 / 2.0;
-		Vector3 rect3Position03 = rectObject3.transform.position;
-		rect3Position03.x = (float)rect3PositionX06;
-		rectObject3.transform.position = rect3Position03;
+		double rect3PositionX = -cameraWidth + rightX / 2.0;
+		Vector3 rect3Position = rectObject3.transform.position;
+		rect3Position.x = (float)rect3PositionX;
+		rectObject3.transform.position = rect3Position;
 		
-		double rect3PositionY04 = -cameraHeight + rect3Height3 / 2.0;
-		Vector3 rect3Position04 = rectObject3.transform.position;
-		rect3Position04.y = (float)rect3PositionY04;
-		rectObject3.transform.position = rect3Position04;
+		double rect3PositionY = -cameraHeight + rect3Height / 2.0;
+		Vector3 rect3Position2 = rectObject3.transform.position;
+		rect3Position2.y = (float)rect3PositionY;
+		rectObject3.transform.position = rect3Position2;
 		
-		double rect3Width02 = rightX03;
-		Vector3 rect3Scale03 = rectObject3.transform.localScale;
-		rect3Scale03.x = (float)rect3Width02;
-		rectObject3.transform.localScale = rect3Scale03;
+		double rect3Width = rightX;
+		Vector3 rect3Scale = rectObject3.transform.localScale;
+		rect3Scale.x = (float)rect3Width;
+		rectObject3.transform.localScale = rect3Scale;
 		
-		double rect3Height4 = rect3Height3;
-		Vector3 rect3Scale04 = rectObject3.transform.localScale;
-		rect3Scale04.y = (float)rect3Height4;
-		rectObject3.transform.localScale = rect3Scale04;
+		double rect3Height2 = rect3Height;
+		Vector3 rect3Scale2 = rectObject3.transform.localScale;
+		rect3Scale2.y = (float)rect3Height2;
+		rectObject3.transform.localScale = rect3Scale2;
 
 		// SQUARE 4
-		double rect4Width02 = maskSize;
-		double rect4Height03 = 2 * cameraHeight - bottomY01 - maskSize;
+		double rect4Width = maskSize;
+		double rect4Height = 2 * cameraHeight - bottomY - maskSize;
 		
-		Vector3 rect4Position03 = rectObject4.transform.position;
-		rect4Position03.x = px;
-		rectObject4.transform.position = rect4Position03;		
+		Vector3 rect4Position = rectObject4.transform.position;
+		rect4Position.x = px;
+		rectObject4.transform.position = rect4Position;		
 		
-		double rect4PositionY04 = -cameraHeight + rect4Height03 / 2.0;
+		double rect4PositionY = -cameraHeight + rect4Height / 2.0;
 		
-		Vector3 rect4Position04 = rectObject4.transform.position;
-		rect4Position04.y = (float)rect4PositionY04;
-		rectObject4.transform.position = rect4Position04;
+		Vector3 rect4Position2 = rectObject4.transform.position;
+		rect4Position2.y = (float)rect4PositionY;
+		rectObject4.transform.position = rect4Position2;
 		
-		Vector3 rect4Scale03 = rectObject4.transform.localScale;
-		rect4Scale03.x = (float)rect4Width02;
-		rectObject4.transform.localScale = rect4Scale03;
+		Vector3 rect4Scale = rectObject4.transform.localScale;
+		rect4Scale.x = (float)rect4Width;
+		rectObject4.transform.localScale = rect4Scale;
 		
-		Vector3 rect4Scale04 = rectObject4.transform.localScale;
-		rect4Scale04.y = (float)rect4Height03;
-		rectObject4.transform.localScale = rect4Scale04;
+		Vector3 rect4Scale2 = rectObject4.transform.localScale;
+		rect4Scale2.y = (float)rect4Height;
+		rectObject4.transform.localScale = rect4Scale2;
 	}
 
 	public void OnGUI ()
