@@ -22,7 +22,7 @@ public class EditorObjSelectorScript : MonoBehaviour
             globals.OnEditorModeSelectorControlClick(this.gameObject.name);
     }
 
-    public new virtual void Main()
+    public virtual void Main()
     {
     }
 }

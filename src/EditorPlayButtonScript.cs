@@ -22,7 +22,7 @@ public class EditorPlayButtonScript : MonoBehaviour
             globals.PlayEditorLevel();
     }
 
-    public new virtual void Main()
+    public virtual void Main()
     {
     }
 }

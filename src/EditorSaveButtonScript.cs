@@ -21,7 +21,7 @@ public class EditorSaveButtonScript : MonoBehaviour
             globals.SaveEditorLevelToFile();
     }
 
-    public new virtual void Main()
+    public virtual void Main()
     {
     }
 }

@@ -19,7 +19,7 @@ public class EditorSelectorScript : MonoBehaviour
         Application.LoadLevel("editor");
     }
 
-    public new virtual void Main()
+    public virtual void Main()
     {
     }
 }

@@ -1,13 +1,5 @@
 using System;
-using System.Reflection.Emit;
-using System.Runtime.CompilerServices;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using UnityScript.Lang;
 
 [Serializable]
 public class iOSHelper : MonoBehaviour

@@ -68,14 +68,6 @@ namespace UnityEngine.Events
 	}
 }
 
-namespace UnityEngine.EventSystems
-{
-	/// <summary>Only here so that the scripts' import of this namespace resolves.</summary>
-	public class EventSystem : MonoBehaviour
-	{
-	}
-}
-
 namespace UnityEngine.Analytics
 {
 	/// <summary>Only here so that the scripts' import of this namespace resolves.</summary>
