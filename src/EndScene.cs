@@ -127,8 +127,7 @@ public class EndScene : MonoBehaviour
 		yesButton.GetComponent<GUITexture>().pixelInset = inset;
 		
 		float posXYes = facebookButton.transform.position.x;
-		float buttonWidthPercent = buttonWidth;
-		float buttonWidthRatio = buttonWidthPercent / Screen.width;
+		float buttonWidthRatio = buttonWidth / Screen.width;
 		
 		
 		// facebookLabel gets a fresh GUIText here. The object must not already have one, or

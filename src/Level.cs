@@ -21,10 +21,9 @@ public class Level
 		square_x = 15;
 		square_y = 11;
 		// Every cell starts at zero.
-		int[][] ret = new int[][] { 
+		this.grid = new int[][] { 
 		new int[16], new int[16], new int[16], new int[16], 
 		new int[16], new int[16], new int[16], new int[16],
 		new int[16], new int[16], new int[16], new int[16] };
-		this.grid = ret;
 	}
 }
